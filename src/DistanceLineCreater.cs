@@ -77,11 +77,10 @@ public class DistanceLineCreater : MonoBehaviour
 
     private void On_GameManager_GameStart(Notification notification)
     {
-        // isCreated is never set, so in the shown code every start recreates the lines and Set is
-        // not reached.
         if (isCreated == false)
         {
             CreateDistanceLine();
+            isCreated = true;
         }
         else
         {

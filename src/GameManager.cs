@@ -137,6 +137,7 @@ public class GameManager : SceneSingleton<GameManager>
 			center.AddObserver (On_FeverTime_On, Message.FeverTime_On);
 			
 			center.AddObserver (On_EnemyManager_Enemy_GoToTomb, Message.EnemyManager_Enemy_GoToTomb);
+			center.AddObserver (On_EnemyManager_NextWaveMovingEnd, Message.EnemyManager_NextWaveMovingEnd);
 		}
 
 		GameObject backKey = new GameObject ("Back Key Manager");
@@ -181,6 +182,7 @@ public class GameManager : SceneSingleton<GameManager>
 			center.RemoveObserver (On_FeverTime_On);
 			
 			center.RemoveObserver (On_EnemyManager_Enemy_GoToTomb);
+			center.RemoveObserver (On_EnemyManager_NextWaveMovingEnd);
 		}
 	}
 
@@ -249,8 +251,8 @@ public class GameManager : SceneSingleton<GameManager>
 	}
 
 	/// <summary>
-	/// When waves remain, Turn is set to 0, so the next NextTurn decrements it to -1 and skips the
-	/// attack at zero. nextWaveCheck stays set until On_EnemyManager_NextWaveMovingEnd clears it.
+	/// When waves remain, Turn is refilled from enemyAttackTurn for the new wave. nextWaveCheck stays
+	/// set until On_EnemyManager_NextWaveMovingEnd clears it.
 	/// </summary>
 	public void NextWave()
 	{
@@ -266,7 +268,7 @@ public class GameManager : SceneSingleton<GameManager>
 			userInfo.Add ("curWave", mCurrentWaveListIndex);
 			SceneSingleton<NotificationCenter>.Instance.PostNotification (Message.GameManager_NextWave, userInfo);
 
-			Turn = 0;
+			Turn = rawStageData.enemyAttackTurn;
 		}
 		else {
 			GameClear ();
@@ -303,6 +305,7 @@ public class GameManager : SceneSingleton<GameManager>
 		// decided by enemy value in On_Enemy_Dead rather than by all waves being cleared.
 		if (curStage > 0 && curStage < 5) {
 			rawStageData = GameDataManager.Instance.GetRawStageData (1);
+			stageData = GameDataManager.Instance.GetStageData (curStage);
 			pressToStart.Set (PressToStart.Type.PressToStart);
 			SceneSingleton<NotificationCenter>.Instance.SendNotification (Message.GameManager_ComingSoon);
 			stageLabel.gameObject.SetActive (true);
@@ -328,6 +331,7 @@ public class GameManager : SceneSingleton<GameManager>
 				practiceButton.gameObject.SetActive (false);
 				CurrentGameMode = eGameMode.Normal;
 			}
+			stageData = GameDataManager.Instance.GetStageData (rawStageData.stage);
 		}
 		Turn = rawStageData.enemyAttackTurn;
 
@@ -432,6 +436,8 @@ public class GameManager : SceneSingleton<GameManager>
 		nextWaveCheck = false;
 
 		bonusAttackCount = 0;
+
+		TutorialManager.Instance.IsTUtorialGameClear = false;
 
 		EnemyTileManager.Instance.Clear ();
 		EnemyManager.Instance.Clear ();

@@ -26,6 +26,8 @@ public class GameScenePopupUIManager : MonoBehaviour
 			center.AddObserver (On_AdsPopup_NoButton_OnClicked, Message.AdsPopup_NoButton_OnClicked);
 			center.AddObserver (On_AdsManager_Ads_WatchFinished, Message.AdsManager_Ads_WatchFinished);
 			center.AddObserver (On_On_Puase, Message.On_Puase);
+			center.AddObserver (On_Tutorial_End, Message.Tutorial_End);
+			center.AddObserver (On_GameManager_LineOverProduction, Message.GameManager_LineOverProduction);
 		}
 	}
 
@@ -39,6 +41,8 @@ public class GameScenePopupUIManager : MonoBehaviour
 			center.RemoveObserver (On_AdsPopup_NoButton_OnClicked);
 			center.RemoveObserver (On_AdsManager_Ads_WatchFinished);
 			center.RemoveObserver (On_On_Puase);
+			center.RemoveObserver (On_Tutorial_End);
+			center.RemoveObserver (On_GameManager_LineOverProduction);
 		}
 	}
 
@@ -117,5 +121,10 @@ public class GameScenePopupUIManager : MonoBehaviour
 	void On_Tutorial_End(Notification notification)
 	{
 		GameObject popupObj = NGUITools.AddChild (popupParent, comboTutorialPopupPrefab.gameObject);
+	}
+
+	void On_GameManager_LineOverProduction(Notification notification)
+	{
+		NGUITools.AddChild (popupParent, adsPopupPrefab.gameObject);
 	}
 }

@@ -17,6 +17,7 @@ public class Popup_Ads : ScalingPopupBase
 
     private void Awake()
     {
+        base.Awake();
         waitSlideAnim = new WaitForSeconds(.15f);
         waitSlideDelay = new WaitForSeconds(2.5f);
         waitCursorAnim = new WaitForSeconds(.5f);

@@ -39,6 +39,7 @@ public class UI_AdsButton : MonoBehaviour
         {
             center.AddObserver(On_GameManager_PressToStart, Message.GameManager_PressToStart);
             center.AddObserver(On_GameManager_ComingSoon, Message.GameManager_ComingSoon);
+            center.AddObserver(On_GameManager_GameReset, Message.GameManager_GameReset);
 
             center.AddObserver(On_AdsManager_Ads_RequestFinished, Message.AdsManager_Ads_RequestFinished);
         }
@@ -53,6 +54,7 @@ public class UI_AdsButton : MonoBehaviour
         {
             center.RemoveObserver(On_GameManager_PressToStart);
             center.RemoveObserver(On_GameManager_ComingSoon);
+            center.RemoveObserver(On_GameManager_GameReset);
 
             center.RemoveObserver(On_AdsManager_Ads_RequestFinished);
         }

@@ -1,0 +1,11 @@
+namespace C
+{
+}
+
+namespace C.Collections
+{
+}
+
+namespace UX.UI.ObjectPool
+{
+}

@@ -1,0 +1,4 @@
+public class RecordManager : SceneSingleton<RecordManager>
+{
+	public int normalMissileFireCnt = 0;
+}
