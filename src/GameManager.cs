@@ -757,7 +757,7 @@ public class GameManager : SceneSingleton<GameManager>
 		// shot came from.
 		if (attackCount > 0) {
 			isBonusMissile = false;
-			attackCount--;
+			Attack_Count = attackCount - 1;
 
 		} else {
 			isBonusMissile = true;
