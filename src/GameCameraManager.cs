@@ -34,9 +34,13 @@ public class GameCameraManager : SceneSingleton<GameCameraManager>
 
 	void LateUpdate()
 	{
-		Enemy bottomEnemy = EnemyManager.Instance.bottomEnemy;
+		if (isFollowBottomEnemy == false)
+		{
+			return;
+		}
 
-		if (isFollowBottomEnemy && bottomEnemy != null)
+		Enemy bottomEnemy = EnemyManager.Instance.bottomEnemy;
+		if (bottomEnemy != null)
 		{
 			Vector3 position = gameCamera.transform.position;
 			position.y = bottomEnemy.transform.position.y - 0.45f;
