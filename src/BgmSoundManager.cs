@@ -22,7 +22,6 @@ public class BgmSoundManager : SceneSingleton<BgmSoundManager>
 
 	public void ChangeBGM(EBgm bgm)
 	{
-		audioSource.mute = !OptionManager.sharedManager.bgm;
 		audioSource.clip = bgmClips[(int)bgm];
 		audioSource.loop = true;
 		audioSource.Play();

@@ -56,8 +56,8 @@ public class BlockManager : SceneSingleton<BlockManager>
 		}
 		else
 		{
-			CreateBlock(SceneSingleton<TileManager>.Instance.GetRandomEmptyTile(), 2);
-			CreateBlock(SceneSingleton<TileManager>.Instance.GetRandomEmptyTile(), 2);
+			CreateBlockToRandomTile();
+			CreateBlockToRandomTile();
 		}
 	}
 
