@@ -28,9 +28,17 @@ public static class Program
 			}
 
 			Console.WriteLine("> " + line);
-			if (Execute(line) == false)
+			try
 			{
-				break;
+				if (Execute(line) == false)
+				{
+					break;
+				}
+			}
+			catch (ArgumentException e)
+			{
+				Console.WriteLine("! " + e.Message);
+				continue;
 			}
 			Console.WriteLine(Screen());
 		}
@@ -71,6 +79,10 @@ public static class Program
 				Find(rest).SendMessage("OnClick");
 				break;
 			case "drag":
+				if (words.Length < 4)
+				{
+					throw new ArgumentException("drag needs a name and two numbers");
+				}
 				Drag(string.Join(" ", words, 1, words.Length - 3), Number(words[words.Length - 2]), Number(words[words.Length - 1]));
 				break;
 			case "back":
@@ -84,6 +96,10 @@ public static class Program
 					{
 						list = go.GetComponent<UIPopupList>();
 					}
+				}
+				if (list == null || list.items.Contains(rest) == false)
+				{
+					throw new ArgumentException(list == null ? "no list is open" : "not in the open list: " + rest);
 				}
 				list.value = rest;
 				break;
@@ -135,7 +151,12 @@ public static class Program
 
 	static float Number(string text)
 	{
-		return float.Parse(text, CultureInfo.InvariantCulture);
+		float number;
+		if (float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number) == false)
+		{
+			throw new ArgumentException("not a number: " + text);
+		}
+		return number;
 	}
 
 	public static string Screen()
