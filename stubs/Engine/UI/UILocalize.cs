@@ -11,7 +11,7 @@ public class UILocalize : MonoBehaviour
 		set { mKey = value; OnLocalize(); }
 	}
 
-	void Start() { OnLocalize(); }
+	void OnEnable() { OnLocalize(); }
 
 	void OnLocalize()
 	{
