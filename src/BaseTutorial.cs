@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// One tutorial step. By default blocks and rules are those of normal play; while a step guides a
-/// swipe only that swipe is allowed. The step posts Tutorial_End once when its guidance is over.
+/// swipe only that swipe is allowed, and no fire. The step posts Tutorial_End once when its guidance is over.
 /// </summary>
 public abstract class BaseTutorial : MonoBehaviour
 {
@@ -47,7 +47,7 @@ public abstract class BaseTutorial : MonoBehaviour
 
 	public virtual bool CanFireMissile()
 	{
-		return true;
+		return isGuiding == false;
 	}
 
 	public virtual void Image_OnClick_Ok()

@@ -17,11 +17,6 @@ public class Tutorial_Step1_2048 : BaseTutorial
 		CreateBlocks(new Vector2(0, 0), new Vector2(2, 0));
 	}
 
-	public override bool CanFireMissile()
-	{
-		return isGuiding == false;
-	}
-
 	public override void Image_OnClick_Ok()
 	{
 		ShowFinger(new Vector2(0, 0), new Vector2(3, 0));

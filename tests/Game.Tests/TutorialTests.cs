@@ -37,7 +37,6 @@ public class TutorialTests : GameTest
 
 	[Theory]
 	[InlineData(2, 32, "ImageTutorial_ComboNFever", "ImageTutorial_LineMatch")]
-	[InlineData(3, 32, "ImageTutorial_LineMatch", "ImageTutorial_LongTouch")]
 	[InlineData(4, 64, "ImageTutorial_LongTouch", "ImageTutorial_MoveDown")]
 	public void PracticeStepClearsOnItsInvaderWithoutSpendingMissiles(int stage, int value, string image, string nextImage)
 	{
@@ -57,7 +56,7 @@ public class TutorialTests : GameTest
 	}
 
 	[Fact]
-	public void StepThreeAllowsOnlyTheDownSwipeThatMakesTheLine()
+	public void StepThreeAllowsOnlyTheDownSwipeThatMakesTheLineThenClears()
 	{
 		Load(3);
 		Do("click PressToStart", "wait 5", "click GotIt");
@@ -67,8 +66,9 @@ public class TutorialTests : GameTest
 		Assert.Equal(2, start[3, 1]);
 		Assert.Equal(4, BlockCount);
 
-		Do("left", "right", "up");
+		Do("left", "right", "up", "click AttackButton");
 		Assert.Equal(start, Board());
+		Assert.Equal(32, Invaders[0].Value);
 
 		Do("down", "wait 1");
 		Assert.False(Shown("Finger"));
@@ -76,6 +76,11 @@ public class TutorialTests : GameTest
 
 		Do("left");
 		Assert.Equal(4, Board()[0, 0]);
+
+		Fire(32);
+		Do("click Next");
+		Assert.Equal("Stage 4", Text("Stage Label"));
+		Assert.True(Shown("ImageTutorial_LongTouch"));
 	}
 
 	[Fact]
@@ -136,7 +141,7 @@ public class TutorialTests : GameTest
 	[Theory]
 	[InlineData(1, "Right", false)]
 	[InlineData(2, "Left Right Up Down", true)]
-	[InlineData(3, "Down", true)]
+	[InlineData(3, "Down", false)]
 	[InlineData(4, "Left Right Up Down", true)]
 	[InlineData(5, "Left Right Up Down", true)]
 	public void EachStepGatesMovesAndFireWhileItGuides(int stage, string allowed, bool canFire)
