@@ -10,6 +10,26 @@ public class ComboManager : SceneSingleton<ComboManager>
 
 	int combo = 0;
 
+	void Awake()
+	{
+		NotificationCenter center = SceneSingleton<NotificationCenter>.Instance;
+		if (center != null)
+		{
+			center.AddObserver(On_GameManager_GameReset, Message.GameManager_GameReset);
+		}
+	}
+
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+
+		NotificationCenter center = SceneSingleton<NotificationCenter>.Instance;
+		if (center != null)
+		{
+			center.RemoveObserver(On_GameManager_GameReset);
+		}
+	}
+
 	public void CheckCombo(bool merged)
 	{
 		if (merged == false)
@@ -29,5 +49,10 @@ public class ComboManager : SceneSingleton<ComboManager>
 			combo = 0;
 			SceneSingleton<GameManager>.Instance.OnClick_Fever_TEST();
 		}
+	}
+
+	void On_GameManager_GameReset(Notification notification)
+	{
+		combo = 0;
 	}
 }

@@ -450,6 +450,8 @@ public class GameManager : SceneSingleton<GameManager>
 		if (feverTimerCoroutine != null) {
 			StopCoroutine (feverTimerCoroutine);
 			feverTimerCoroutine = null;
+			BgmSoundManager.Instance.ChangeBGM (BgmSoundManager.EBgm.Normal);
+			SceneSingleton<NotificationCenter>.Instance.SendNotification (Message.FeverTime_Off);
 		}
 
 		SceneSingleton<NotificationCenter>.Instance.SendNotification (Message.GameManager_GameReset);
