@@ -16,6 +16,7 @@ public class UI_AttackButton : MonoBehaviour
         if (center != null)
         {
             center.AddObserver(On_GameManager_SetAttackCount, Message.GameManager_SetAttackCount);
+            center.AddObserver(On_GameManager_SetAttackCount, Message.GameManager_SetBonusAttackCnt);
             center.AddObserver(On_GameManager_GameStart, Message.GameManager_GameStart);
         }
     }
