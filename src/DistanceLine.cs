@@ -33,6 +33,8 @@ public class DistanceLine : MonoBehaviour
         {
             notificationCenter.RemoveObserver(On_GameManager_NextMoveIsGameOver);
         }
+
+        DOTween.Kill("DistanceLine");
     }
 
     /// <summary>

@@ -44,7 +44,6 @@ public class ScalingPopupBase : PopupBase
 
     void DimmedAppear()
     {
-        GameSceneSound.Instance.playSound(EGameSceneSound.Popup_Close);
         dimmed.alpha = 0f;
         // Fades the backdrop to about 61% opacity over 0.2 s.
         DOTween.To(() => { return dimmed.alpha; }, a => { dimmed.alpha = a; }, 0.60784316f, 0.2f).Play();
@@ -102,6 +101,7 @@ public class ScalingPopupBase : PopupBase
 
     void DimmedDisappear()
     {
+        GameSceneSound.Instance.playSound(EGameSceneSound.Popup_Close);
         DOTween.To(() => { return dimmed.alpha; }, a => { dimmed.alpha = a; }, 0f, 0.2f).Play();
     }
 }

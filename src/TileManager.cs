@@ -879,7 +879,7 @@ public class TileManager : SceneSingleton<TileManager>
 
     /// <summary>
     /// A row or column matches when all four tiles hold blocks with the same Num. Each match starts
-    /// its own missile coroutine, so one move can fire several lines.
+    /// its own missile coroutine, so one move can fire several lines; only the first advances the turn.
     /// </summary>
     private bool CheckMatchLine()
     {
@@ -927,8 +927,8 @@ public class TileManager : SceneSingleton<TileManager>
 
             if(true == canMatch)
             {
+                StartCoroutine(GuidedMissileFireCoroutine(currentTileList, canCheckMatchLine == false));
                 canCheckMatchLine = true;
-                StartCoroutine(GuidedMissileFireCoroutine(currentTileList));
             }
             else
             {
@@ -976,8 +976,8 @@ public class TileManager : SceneSingleton<TileManager>
 
             if (true == canMatch)
             {
+                StartCoroutine(GuidedMissileFireCoroutine(currentTileList, canCheckMatchLine == false));
                 canCheckMatchLine = true;
-                StartCoroutine(GuidedMissileFireCoroutine(currentTileList));
             }
             else
             {
@@ -1019,10 +1019,10 @@ public class TileManager : SceneSingleton<TileManager>
 
     /// <summary>
     /// Lights the effect on every block in the line, waits 0.4 s, then fires one missile per block
-    /// at a random enemy. With no enemies the turn still advances. If the enemies die during the
-    /// wait, it exits without calling NextTurn.
+    /// at a random enemy. With no enemies the turn still advances where advanceTurn is set. If the
+    /// enemies die during the wait, it exits without calling NextTurn.
     /// </summary>
-    private IEnumerator GuidedMissileFireCoroutine(List<Tile> fireTiles)
+    private IEnumerator GuidedMissileFireCoroutine(List<Tile> fireTiles, bool advanceTurn)
     {
         // A reference to the live list. It is checked again after the wait because its contents
         // may have changed.
@@ -1072,7 +1072,10 @@ public class TileManager : SceneSingleton<TileManager>
             // Nothing To Do
         }
 
-        SceneSingleton<GameManager>.Instance.NextTurn();
+        if (advanceTurn)
+        {
+            SceneSingleton<GameManager>.Instance.NextTurn();
+        }
     }
 
     private IEnumerator BlockGuidedMissileEffectOff(Block block, float t)

@@ -94,7 +94,7 @@ public class UITileSprite : UISprite
 	void SetRect()
 	{
 		// Sentinels assume coordinates within plus or minus 100000. With an empty list the min
-		// ends above the max, so tileCount becomes 100000 - (-100000) + 1 on each axis.
+		// ends above the max, so tileCount is held at 0 on each axis.
 		int x_min = 100000;
 		int x_max = -100000;
 		int y_min = 100000;
@@ -118,8 +118,8 @@ public class UITileSprite : UISprite
 		coordsMin.x = x_min;
 		coordsMin.y = y_min;
 
-		tileCount.x = x_max - x_min + 1;
-		tileCount.y = y_max - y_min + 1;
+		tileCount.x = Mathf.Max(x_max - x_min + 1, 0);
+		tileCount.y = Mathf.Max(y_max - y_min + 1, 0);
 
 		// The grid is centred; three tiles of 20 give a width of 60 and x = round(-29.5) = -30.
 		tileRect.width = width * tileCount.x;
@@ -251,17 +251,17 @@ public class UITileSprite : UISprite
 		// four corners, then four edge strips.
 		if (outerRect.width > tileRect.width && outerRect.height > tileRect.height)
 		{
-			// Every piece takes its width and height from the left and bottom margins, so the
-			// surround only lines up when outerRect is symmetric around tileRect.
+			// Left and bottom pieces take the left and bottom margins, right and top pieces the right
+			// and top ones.
 			OuterFill(verts, uvs, cols, spriteName, new Rect(outerRect.x, outerRect.y, tileRect.x - outerRect.x, tileRect.y - outerRect.y));
-			OuterFill(verts, uvs, cols, spriteName, new Rect(tileRect.xMax, outerRect.y, tileRect.x - outerRect.x, tileRect.y - outerRect.y));
-			OuterFill(verts, uvs, cols, spriteName, new Rect(outerRect.x, tileRect.yMax, tileRect.x - outerRect.x, tileRect.y - outerRect.y));
-			OuterFill(verts, uvs, cols, spriteName, new Rect(tileRect.xMax, tileRect.yMax, tileRect.x - outerRect.x, tileRect.y - outerRect.y));
+			OuterFill(verts, uvs, cols, spriteName, new Rect(tileRect.xMax, outerRect.y, outerRect.xMax - tileRect.xMax, tileRect.y - outerRect.y));
+			OuterFill(verts, uvs, cols, spriteName, new Rect(outerRect.x, tileRect.yMax, tileRect.x - outerRect.x, outerRect.yMax - tileRect.yMax));
+			OuterFill(verts, uvs, cols, spriteName, new Rect(tileRect.xMax, tileRect.yMax, outerRect.xMax - tileRect.xMax, outerRect.yMax - tileRect.yMax));
 
 			OuterFill(verts, uvs, cols, spriteName, new Rect(outerRect.x, tileRect.y, tileRect.x - outerRect.x, tileRect.height));
-			OuterFill(verts, uvs, cols, spriteName, new Rect(tileRect.xMax, tileRect.y, tileRect.x - outerRect.x, tileRect.height));
+			OuterFill(verts, uvs, cols, spriteName, new Rect(tileRect.xMax, tileRect.y, outerRect.xMax - tileRect.xMax, tileRect.height));
 			OuterFill(verts, uvs, cols, spriteName, new Rect(tileRect.x, outerRect.y, tileRect.width, tileRect.y - outerRect.y));
-			OuterFill(verts, uvs, cols, spriteName, new Rect(tileRect.x, tileRect.yMax, tileRect.width, tileRect.y - outerRect.y));
+			OuterFill(verts, uvs, cols, spriteName, new Rect(tileRect.x, tileRect.yMax, tileRect.width, outerRect.yMax - tileRect.yMax));
 		}
 
 		for (int i = 0; i < tileSpriteDataList.Count; i++)

@@ -66,6 +66,11 @@ public class UI_AdsButton : MonoBehaviour
         StartCoroutine(BGShadowAnimation());
     }
 
+    void OnDisable()
+    {
+        DOTween.Kill(this);
+    }
+
     /// <summary>
     /// The first miss asks for a load and waits for the request-finished notification to call Set
     /// again; any later miss shows no_ads straight away.
@@ -89,6 +94,7 @@ public class UI_AdsButton : MonoBehaviour
             }
             else
             {
+                bLoding = true;
                 AdsManager.Instance.LoadAd("ItemRewardVideo");
             }
         }
@@ -159,14 +165,16 @@ public class UI_AdsButton : MonoBehaviour
         Sequence shadow1 = DOTween.Sequence();
         bgShadow.alpha = 0.8f;
         bgShadow2.alpha = 0.8f;
+        bgShadow.transform.localScale = Vector3.one;
+        bgShadow2.transform.localScale = Vector3.one;
         // Each shadow grows to 1.5 by 2 over 0.8 s, fades out from 0.25 s, snaps back, pauses 0.5
-        // s and repeats with no end.
+        // s and repeats until the button is disabled.
         shadow1.Append(bgShadow.transform.DOScale(new Vector3(1.5f, 2f), 0.8f)).Insert(0.25f,  DOTween.To(() => { return bgShadow.alpha; }, a => { bgShadow.alpha = a; }, 0f, 0.25f)).
             AppendCallback(() => 
         {
             bgShadow.transform.localScale = Vector3.one;
             bgShadow.alpha = 0.8f;
-        }).AppendInterval(0.5f).SetEase(Ease.OutSine).SetLoops(-1);
+        }).AppendInterval(0.5f).SetEase(Ease.OutSine).SetLoops(-1).SetTarget(this);
 
         // The 0.025 s delay puts the second shadow slightly behind the first, so the two pulses
         // are staggered.
@@ -178,7 +186,7 @@ public class UI_AdsButton : MonoBehaviour
             {
                 bgShadow2.transform.localScale = Vector3.one;
                 bgShadow2.alpha = 0.8f;
-            }).AppendInterval(0.5f).SetEase(Ease.OutSine).SetLoops(-1);
+            }).AppendInterval(0.5f).SetEase(Ease.OutSine).SetLoops(-1).SetTarget(this);
     }
 
     IEnumerator CheckForAds()

@@ -1,5 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class MenuTests : GameTest
@@ -114,8 +115,14 @@ public class MenuTests : GameTest
 	public void AdsButtonHidesInPlayReturnsOnResetAndASecondMissShowsNoAds()
 	{
 		Load(6);
+		Transform shadow = Utility.FindInChild("Shadow", Program.Find("AdsButton").transform);
 		Do("click PressToStart");
 		Assert.False(Shown("AdsButton"));
+		Vector3 hiddenScale = shadow.localScale;
+		Do("wait 0.4");
+		Assert.Equal(hiddenScale, shadow.localScale);
+		Do("wait 0.4");
+		Assert.Equal(hiddenScale, shadow.localScale);
 
 		Game.GameReStart();
 		Do("wait 1");
@@ -128,6 +135,19 @@ public class MenuTests : GameTest
 
 		Do("click AdsButton");
 		Assert.Equal("No video is ready. Try again later.", PopupText("MessagePopup"));
+	}
+
+	[Fact]
+	public void ATapWhileTheFirstVideoLoadsIsIgnored()
+	{
+		Load(6);
+		SceneManager.LoadScene(0);
+		Engine.Tick(Program.FrameTime);
+
+		Do("click AdsButton");
+
+		Assert.False(Shown("MessagePopup"));
+		Assert.Equal("Watch Video", AdsLabel());
 	}
 
 	static string Icon(string name) => Program.Find(name).GetComponent<UISprite>().spriteName;

@@ -43,6 +43,23 @@ public class WidgetTests : GameTest
 		frame.Clear();
 		Engine.Tick(Program.FrameTime);
 		Assert.Equal(8 * 4, frame.geometry.verts.Count);
+		Assert.All(frame.geometry.verts, v => Assert.InRange(v.x, -284f, 284f));
+	}
+
+	[Fact]
+	public void AnUnevenSurroundReachesEachOuterEdge()
+	{
+		Play(6);
+		UITileSprite frame = Program.Find("Board Frame").GetComponent<UITileSprite>();
+
+		frame.outerRect = new Rect(-284f, -284f, 588f, 578f);
+		frame.MarkAsChanged();
+		Engine.Tick(Program.FrameTime);
+
+		List<Vector3> surround = frame.geometry.verts.Take(8 * 4).ToList();
+		Assert.Equal(304f, surround.Max(v => v.x));
+		Assert.Equal(294f, surround.Max(v => v.y));
+		Assert.DoesNotContain(surround, v => v.x > 264f && v.x < 304f || v.y > 264f && v.y < 294f);
 	}
 
 	[Fact]
